@@ -83,6 +83,31 @@ namespace EMNestingHelper
         NestingHelperForSave ForSave;
         public bool bCheckEdgeLinePierc = false;
         public Action<string> FileChanged;
+
+        /// <summary>
+        /// Keeps the settings instance that NestingHelper holds, and maps each sort mode to the
+        /// engine sort that its own button runs, so that AutoSort repeats the saved mode.
+        /// </summary>
+        public NestingHelperForControlEvent(EmcamControl emcamControl, NestingHelperForSave nestingHelperForSave)
+        {
+            this.emcamControl = emcamControl;
+            emcam = emcamControl.Nesting;
+            ForSave = nestingHelperForSave;
+            sortDelegate = new Dictionary<SortTypeEnum, Action>
+            {
+                { SortTypeEnum.IntelligentSortSet, emcam.SmartSet },
+                { SortTypeEnum.GridSort, emcam.GridSort },
+                { SortTypeEnum.ShortG00Sort, emcam.ShortG00Sort },
+                { SortTypeEnum.SortShapesByTlayer, emcam.SortShapesByTlayer },
+                { SortTypeEnum.SmallPicturePriority, emcam.SmallPicturePriority },
+                { SortTypeEnum.LeftToRight, emcam.LeftToRight },
+                { SortTypeEnum.RightToLeft, emcam.RightToLeft2 },
+                { SortTypeEnum.UpToDown, emcam.UpToDown },
+                { SortTypeEnum.DownToUp, emcam.DownToUp },
+                { SortTypeEnum.ArcSort, emcam.ArcSort }
+            };
+        }
+
         #region 批量修图
 
         public void BatchModify(object sender, object e)

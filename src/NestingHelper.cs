@@ -1179,8 +1179,7 @@ namespace EMNestingHelper
                 var dir = GrpcServer.GrpcServers.FolderPath;
                 if (Directory.Exists(dir))
                 {
-                    DirectoryInfo directoryInfo = new DirectoryInfo(dir);
-                    directoryInfo.Delete(true);
+                    new DirectoryInfo(dir).Delete(true);
                 }
             }
             catch
